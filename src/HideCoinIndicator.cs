@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class HideCoinIndicator : MonoBehaviour
+{
+    public GameObject coinI;
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    void FixedUpdate()
+    {
+        // The coin indicator is hidden while screenObjects[1] is active. This is checked every
+        // physics step.
+        if (UserInterface.Instance.screenObjects[1].activeInHierarchy)
+        {
+            coinI.SetActive(false);
+        } else if (!UserInterface.Instance.screenObjects[1].activeInHierarchy)
+        {
+            coinI.SetActive(true);
+        }
+    }
+}
