@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace EVP
+{
+    public class TrafficManager : CustomUnitySingleton<TrafficManager>
+    {
+        public GameObject[] tracks;
+
+        public void respawnCars()
+        {
+            foreach (TrafficAI car in FindObjectsOfType<TrafficAI>())
+            {
+                car.respawn();
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace EVP
+{
+    public class WayPoints : MonoBehaviour
+    {
+        public Transform[] wayPoints;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ParkingBar : MonoBehaviour {
+    public Slider progressBar;
+    public Text timerLabel;
+}
