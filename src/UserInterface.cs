@@ -38,7 +38,7 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
 
     public void setBasePanel(GameObject panel) {
         basePanel = panel;
-        panel.SetActive(true);
+        panel.playTween(true);
     }
 
     public void setNewBasePanel(GameObject panel, Action callback = null) {
