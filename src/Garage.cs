@@ -30,7 +30,7 @@ public class Garage : CustomUnitySingleton<Garage> {
         get {
             // Car 0, bought cars and every car on non-mobile platforms are playable. Indices at or
             // above maxCars never are.
-            return (carIndex == 0 || DataManager.Instance.persistentObject.boughtCars[carIndex] || !GameManager.isMobilePlatform) && carIndex < maxCars;
+            return carIndex < maxCars && (carIndex == 0 || DataManager.Instance.persistentObject.boughtCars[carIndex] || !GameManager.isMobilePlatform);
         }
     }
 
@@ -38,7 +38,7 @@ public class Garage : CustomUnitySingleton<Garage> {
     bool isCarBuyable {
         get {
             // The mirror of isCarFree below maxCars: only unbought cars on mobile can be bought.
-            return carIndex != 0 && !DataManager.Instance.persistentObject.boughtCars[carIndex] && GameManager.isMobilePlatform && carIndex < maxCars;
+            return carIndex < maxCars && carIndex != 0 && !DataManager.Instance.persistentObject.boughtCars[carIndex] && GameManager.isMobilePlatform;
         }
     }
 
@@ -57,7 +57,7 @@ public class Garage : CustomUnitySingleton<Garage> {
      */
     private int carPrice {
         get {
-            return localCarPrice[carIndex];
+            return carIndex < maxCars ? localCarPrice[carIndex] : 0;
         }
     }
 

@@ -44,6 +44,8 @@ public class GameTests {
         Assert.Contains("buttons: LeftButton RightButton PlayButton\ndiamonds 500", Run("press BackButton", "press BuyButton"));
         Application.isMobilePlatform = false;
         Assert.Contains("buttons: LeftButton PlayButton\n", Run("press RightButton"));
+        Garage.Instance.carsArray = Garage.Instance.carsPerformance = Garage.Instance.carsArray.Concat(Garage.Instance.carsArray).Concat(Garage.Instance.carsArray).ToArray();
+        Assert.Contains("buttons: LeftButton RightButton\n", Run(Enumerable.Repeat("press RightButton", 8).Prepend("press LeftButton").ToArray()));
     }
 
     [Fact]
@@ -127,7 +129,7 @@ public class GameTests {
     public void TrafficLoopsWaitsForItsCarAndRespawns() {
         Play();
         Assert.Contains("heading to waypoint 1", Run("frames 250"));
-        Assert.Contains("Agent: at (0.0, 0.0, 20.0)", Run("move TrafficCar 0 0", "move Agent 0 20", "frames 10"));
+        Assert.Contains("Agent: at (0.0, 0.0, 30.0)", Run("move TrafficCar 0 0", "move Agent 0 30", "frames 10"));
         Vector3 stuckAt = Truck.transform.position;
         Run("send Sensor OnTriggerEnter", "frames 20");
         Assert.Equal(stuckAt, Truck.transform.position);

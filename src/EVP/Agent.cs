@@ -97,7 +97,6 @@ namespace EVP
         {
 
 
-            position = transform.position;
 
 
             transform.position = position;
