@@ -201,7 +201,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
         }
 
         // Health is refilled to the car's full value whatever it was at the fail.
-        health = playercar.currentSkin.GetComponent<CarsSpecials>().carHealth; ;
+        health = playercar.currentSkin.GetComponent<CarsSpecials>().carHealth;
         playerHealthText.GetComponent<Text>().text = playercar.currentSkin.GetComponent<CarsSpecials>().carHealth.ToString();
 
         // Marks the run as continued, which rules out three stars in finalStars.
