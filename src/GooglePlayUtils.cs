@@ -22,7 +22,7 @@ public class GooglePlayUtils : SA_Singleton<GooglePlayUtils> {
     private void OnAdvertisingIdLoaded(string data) {
         // Expects "id|flag": without a '|' tokens[1] throws, and a flag other than true or false
         // (any case) throws FormatException.
-        string[] tokens = data.Split("|" [0]);
+        string[] tokens = data.Split('|');
 
         string advertisingId = tokens[0];
         bool isLimitAdTrackingEnabled = System.Convert.ToBoolean(tokens[1]);
