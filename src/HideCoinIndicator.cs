@@ -11,12 +11,12 @@ public class HideCoinIndicator : MonoBehaviour
 
     void FixedUpdate()
     {
-        // The coin indicator is hidden while screenObjects[1] is active. This is checked every
+        // The coin indicator is hidden while the game screen is active. This is checked every
         // physics step.
-        if (UserInterface.Instance.screenObjects[1].activeInHierarchy)
+        if (UserInterface.Instance.screenObjects[(int)ScreenName.Game].activeInHierarchy)
         {
             coinI.SetActive(false);
-        } else if (!UserInterface.Instance.screenObjects[1].activeInHierarchy)
+        } else if (!UserInterface.Instance.screenObjects[(int)ScreenName.Game].activeInHierarchy)
         {
             coinI.SetActive(true);
         }
