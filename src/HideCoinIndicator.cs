@@ -16,7 +16,7 @@ public class HideCoinIndicator : MonoBehaviour
         if (UserInterface.Instance.screenObjects[(int)ScreenName.Game].activeInHierarchy)
         {
             coinI.SetActive(false);
-        } else if (!UserInterface.Instance.screenObjects[(int)ScreenName.Game].activeInHierarchy)
+        } else
         {
             coinI.SetActive(true);
         }
