@@ -7,7 +7,7 @@ public class Preloader1 : MonoBehaviour {
     // Use this for initialization
     void Start () {
         // The game scene loads only when the logo tween finishes.
-        Utils.playTween(logo, true, callback:(GameObject) => {
+        Utils.playTween(logo, true, callback: o => {
             TransitionManager.Instance.navigateToScene("GameScene");
         });
     }
